@@ -60,8 +60,8 @@ namespace Cyretix.CSVExport
 			Text = "Exporting to CSV";
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			StartPosition = FormStartPosition.CenterParent;
-			MaximizeBox = false;
-			MinimizeBox = false;
+			// No close box: the export ends by itself or through Cancel.
+			ControlBox = false;
 			ShowInTaskbar = false;
 			ClientSize = new Size(380, 105);
 			Label label = new Label { Text = "Exporting " + Path.GetFileName(fileName) + "...", Bounds = new Rectangle(10, 10, 360, 20) };
