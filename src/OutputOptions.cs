@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -85,13 +86,13 @@ namespace Cyretix.CSVExport
 			formatCustom.Checked = settings.FormatCustom;
 			// The lists and their buttons serve the custom fields only.
 			Control[] customControls = new Control[] { availableFields, selectedFields, add, remove, moveUp, moveDown };
-			formatCustom.CheckedChanged += delegate
+			EventHandler enableCustomControls = delegate
 			{
 				foreach (Control control in customControls)
 					control.Enabled = formatCustom.Checked;
 			};
-			foreach (Control control in customControls)
-				control.Enabled = formatCustom.Checked;
+			formatCustom.CheckedChanged += enableCustomControls;
+			enableCustomControls(this, EventArgs.Empty);
 			add.Click += delegate
 			{
 				if (availableFields.SelectedItem != null)
