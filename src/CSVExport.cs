@@ -261,7 +261,7 @@ namespace Cyretix.CSVExport
             DVDProfilerAPI = DVDProAPI;
 
             // Ask to be notified when a menu event occurs
-            DVDProfilerAPI.RegisterForEvent(300);
+            DVDProfilerAPI.RegisterForEvent(100);
 
             // Register a menu item for your plugin on the Tools menu
             MenuTokenHello = DVDProfilerAPI.RegisterMenuItem(0, 0, "Tools", "Ex&port Profile Database to CSV...", cMenuAIDCSVExport);

@@ -346,6 +346,16 @@ namespace Invelos.DVDProfilerPlugin
 			return item.Token;
 		}
 
+		/// <summary>
+		/// A click on the item: sends the menu event (100, menu id) to the plug-in, if it
+		/// registered for that event.
+		/// </summary>
+		public void ClickMenuItem(IDVDProfilerPlugin plugin, RegisteredMenuItem item)
+		{
+			if (RegisteredEvents.Contains(100))
+				plugin.HandleEvent(100, item.MenuID);
+		}
+
 		public void UnregisterMenuItem(string menuToken)
 		{
 			MenuItems.RemoveAll(item => item.Token == menuToken);

@@ -76,8 +76,8 @@ namespace Host
 		}
 
 		/// <summary>
-		/// Rebuilds the menu bar from the items the plug-ins registered; a click sends the menu
-		/// event (100, menu id) to the plug-in that registered the item.
+		/// Rebuilds the menu bar from the items the plug-ins registered; a click goes to the
+		/// plug-in that registered the item, through its API.
 		/// </summary>
 		private static void ShowMenuItems(MenuStrip menuBar, List<Tuple<IDVDProfilerPlugin, CollectionFileAPI>> plugins)
 		{
@@ -90,8 +90,9 @@ namespace Host
 					if (menu == null)
 						menuBar.Items.Add(menu = new ToolStripMenuItem(item.MenuName));
 					IDVDProfilerPlugin target = plugin.Item1;
-					int menuID = item.MenuID;
-					menu.DropDownItems.Add(item.Caption, null, delegate { target.HandleEvent(100, menuID); });
+					CollectionFileAPI api = plugin.Item2;
+					RegisteredMenuItem clicked = item;
+					menu.DropDownItems.Add(item.Caption, null, delegate { api.ClickMenuItem(target, clicked); });
 				}
 			}
 		}

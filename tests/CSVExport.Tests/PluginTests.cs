@@ -61,12 +61,13 @@ namespace CSVExport.Tests
 		public void DecliningThePolicyEndsTheClickBeforeAnyDataIsRead()
 		{
 			Cyretix.CSVExport.CSVExport plugin = new Cyretix.CSVExport.CSVExport();
-			plugin.Load(Sample.Api());
+			CollectionFileAPI api = Sample.Api();
+			plugin.Load(api);
 			Settings.Default.LocalitiesFileLocation = Sample.LocalitiesFile;
 			DVDProfilerData.ResetData();
 			DVDProfilerData.LocalityData = null;
 
-			var answered = Sample.AnswerDialogs(() => plugin.HandleEvent(100, 1), Sample.With(DialogResult.Cancel));
+			var answered = Sample.AnswerDialogs(() => api.ClickMenuItem(plugin, api.MenuItems[0]), Sample.With(DialogResult.Cancel));
 
 			Assert.Equal(new[] { "AcceptableUsePolicy" }, answered);
 			Assert.Null(DVDProfilerData.LocalityData);
@@ -79,11 +80,12 @@ namespace CSVExport.Tests
 			File.WriteAllText(fileName, "old");
 			Sample.SaveSettings(false, new List<string>(), fileName);
 			Cyretix.CSVExport.CSVExport plugin = new Cyretix.CSVExport.CSVExport();
-			plugin.Load(Sample.Api());
+			CollectionFileAPI api = Sample.Api();
+			plugin.Load(api);
 			Settings.Default.LocalitiesFileLocation = Sample.LocalitiesFile;
 			DVDProfilerData.ResetData();
 
-			var answered = Sample.AnswerDialogs(() => plugin.HandleEvent(100, 1),
+			var answered = Sample.AnswerDialogs(() => api.ClickMenuItem(plugin, api.MenuItems[0]),
 				Sample.Accept, Sample.Accept, Sample.With(DialogResult.No), Sample.Accept, Sample.With(DialogResult.Yes));
 
 			Assert.Equal(new[] { "AcceptableUsePolicy", "OutputOptions", "MessageBoxForm", "OutputOptions", "MessageBoxForm" }, answered);
