@@ -527,7 +527,7 @@ namespace Cyretix.CSVExport {
                 } else {
                     // _customMediaTypeName is filled only when no standard media type is set, so
                     // in other cases it may be null here.
-                    return CustomMediaTypeName;
+                    return CustomMediaTypeName?.Replace("\"", "\"\"");
                 }
             }
         }
@@ -1044,13 +1044,13 @@ namespace Cyretix.CSVExport {
                 } else if (fieldName.Equals("Rating System")) {
                     returnVal.Append("\"" + RatingSystem + "\"" + separator);
                 } else if (fieldName.Equals("Rating Description")) {
-                    returnVal.Append("\"" + RatingDescription + "\"" + separator);
+                    returnVal.Append("\"" + RatingDescription?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Case Type")) {
                     returnVal.Append("\"" + CaseTypeDescription + "\"" + separator);
                 } else if (fieldName.Equals("Region")) {
                     returnVal.Append("\"" + RegionDescription + "\"" + separator);
                 } else if (fieldName.Equals("Purchase Place")) {
-                    returnVal.Append("\"" + PurchasePlace + "\"" + separator);
+                    returnVal.Append("\"" + PurchasePlace?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Suggested Retail Price Value")) {
                     // The raw double is written with the current culture's decimal mark. No
                     // currency formatting is applied.
@@ -1083,21 +1083,21 @@ namespace Cyretix.CSVExport {
                     // Uses the due date from the current loan event, not LoanDue.
                     returnVal.Append("\"" + this.DiscEvents.CurrentlyLoanedDueBackDate() + "\"" + separator);
                 } else if (fieldName.Equals("Director #1")) {
-                    returnVal.Append("\"" + Director1 + "\"" + separator);
+                    returnVal.Append("\"" + Director1.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Director #2")) {
-                    returnVal.Append("\"" + Director2 + "\"" + separator);
+                    returnVal.Append("\"" + Director2.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Composer #1")) {
-                    returnVal.Append("\"" + Composer1 + "\"" + separator);
+                    returnVal.Append("\"" + Composer1.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Composer #2")) {
-                    returnVal.Append("\"" + Composer2 + "\"" + separator);
+                    returnVal.Append("\"" + Composer2.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Film Review")) {
                     returnVal.Append("\"" + FilmReviewFormatted + "\"" + separator);
                 } else if (fieldName.Equals("Studio #1")) {
-                    returnVal.Append("\"" + Studio1 + "\"" + separator);
+                    returnVal.Append("\"" + Studio1?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Studio #2")) {
-                    returnVal.Append("\"" + Studio2 + "\"" + separator);
+                    returnVal.Append("\"" + Studio2?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Studio #3")) {
-                    returnVal.Append("\"" + Studio3 + "\"" + separator);
+                    returnVal.Append("\"" + Studio3?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Genre #1")) {
                     returnVal.Append("\"" + Genre1 + "\"" + separator);
                 } else if (fieldName.Equals("Genre #2")) {
@@ -1113,7 +1113,7 @@ namespace Cyretix.CSVExport {
                 } else if (fieldName.Equals("Running Time Formatted")) {
                     returnVal.Append("\"" + RunningTimeFormatted + "\"" + separator);
                 } else if (fieldName.Equals("Sort Title")) {
-                    returnVal.Append("\"" + SortTitle + "\"" + separator);
+                    returnVal.Append("\"" + SortTitle?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("UPC")) {
                     returnVal.Append("\"" + UPC + "\"" + separator);
                 } else if (fieldName.Equals("Profile ID")) {
@@ -1127,7 +1127,7 @@ namespace Cyretix.CSVExport {
                 } else if (fieldName.Equals("Video Standard")) {
                     returnVal.Append("\"" + VideoStandardFormatted + "\"" + separator);
                 } else if (fieldName.Equals("Original Title")) {
-                    returnVal.Append("\"" + OriginalTitle + "\"" + separator);
+                    returnVal.Append("\"" + OriginalTitle?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Last Edited")) {
                     returnVal.Append("\"" + LastEditedFormatted + "\"" + separator);
                 } else if (fieldName.Equals("Media Type")) {
@@ -1135,7 +1135,7 @@ namespace Cyretix.CSVExport {
                 } else if (fieldName.Equals("Description - Side A")) {
                     if (multipleColumns) {
                         for (int i = 0; i < DiscCount; i++) {
-                            returnVal.Append("\"" + DescriptionSideA[i] + "\"" + separator);
+                            returnVal.Append("\"" + DescriptionSideA[i]?.Replace("\"", "\"\"") + "\"" + separator);
                         }
                         // Pads with empty columns so that profiles with fewer discs line up with
                         // the widest one.
@@ -1145,40 +1145,40 @@ namespace Cyretix.CSVExport {
                     } else {
                         // discIndex must be less than the list length. That length is DiscCount,
                         // or 1 when there are no discs.
-                        returnVal.Append("\"" + DescriptionSideA[discIndex] + "\"" + separator);
+                        returnVal.Append("\"" + DescriptionSideA[discIndex]?.Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Description - Side B")) {
                     if (multipleColumns) {
                         for (int i = 0; i < DiscCount; i++) {
-                            returnVal.Append("\"" + DescriptionSideB[i] + "\"" + separator);
+                            returnVal.Append("\"" + DescriptionSideB[i]?.Replace("\"", "\"\"") + "\"" + separator);
                         }
                         for (int i = DiscCount; i < maxDiscCount; i++) {
                             returnVal.Append("\"\"" + separator);
                         }
                     } else {
-                        returnVal.Append("\"" + DescriptionSideB[discIndex] + "\"" + separator);
+                        returnVal.Append("\"" + DescriptionSideB[discIndex]?.Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Label - Side A")) {
                     if (multipleColumns) {
                         for (int i = 0; i < DiscCount; i++) {
-                            returnVal.Append("\"" + LabelSideA[i] + "\"" + separator);
+                            returnVal.Append("\"" + LabelSideA[i]?.Replace("\"", "\"\"") + "\"" + separator);
                         }
                         for (int i = DiscCount; i < maxDiscCount; i++) {
                             returnVal.Append("\"\"" + separator);
                         }
                     } else {
-                        returnVal.Append("\"" + LabelSideA[discIndex] + "\"" + separator);
+                        returnVal.Append("\"" + LabelSideA[discIndex]?.Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Label - Side B")) {
                     if (multipleColumns) {
                         for (int i = 0; i < DiscCount; i++) {
-                            returnVal.Append("\"" + LabelSideB[i] + "\"" + separator);
+                            returnVal.Append("\"" + LabelSideB[i]?.Replace("\"", "\"\"") + "\"" + separator);
                         }
                         for (int i = DiscCount; i < maxDiscCount; i++) {
                             returnVal.Append("\"\"" + separator);
                         }
                     } else {
-                        returnVal.Append("\"" + LabelSideB[discIndex] + "\"" + separator);
+                        returnVal.Append("\"" + LabelSideB[discIndex]?.Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Disc ID - Side A")) {
                     if (multipleColumns) {
@@ -1227,24 +1227,24 @@ namespace Cyretix.CSVExport {
                 } else if (fieldName.Equals("Location")) {
                     if (multipleColumns) {
                         for (int i = 0; i < DiscCount; i++) {
-                            returnVal.Append("\"" + Location[i] + "\"" + separator);
+                            returnVal.Append("\"" + Location[i]?.Replace("\"", "\"\"") + "\"" + separator);
                         }
                         for (int i = DiscCount; i < maxDiscCount; i++) {
                             returnVal.Append("\"\"" + separator);
                         }
                     } else {
-                        returnVal.Append("\"" + Location[discIndex] + "\"" + separator);
+                        returnVal.Append("\"" + Location[discIndex]?.Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Slot")) {
                     if (multipleColumns) {
                         for (int i = 0; i < DiscCount; i++) {
-                            returnVal.Append("\"" + Slot[i] + "\"" + separator);
+                            returnVal.Append("\"" + Slot[i]?.Replace("\"", "\"\"") + "\"" + separator);
                         }
                         for (int i = DiscCount; i < maxDiscCount; i++) {
                             returnVal.Append("\"\"" + separator);
                         }
                     } else {
-                        returnVal.Append("\"" + Slot[discIndex] + "\"" + separator);
+                        returnVal.Append("\"" + Slot[discIndex]?.Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Overview")) {
                     returnVal.Append("\"" + OverviewFormatted + "\"" + separator);
@@ -1291,24 +1291,24 @@ namespace Cyretix.CSVExport {
                 } else if (fieldName.Equals("Count As")) {
                     returnVal.Append("\"" + CountAs + "\"" + separator);
                 } else if (fieldName.Equals("Media Company #1")) {
-                    returnVal.Append("\"" + MediaCompany1 + "\"" + separator);
+                    returnVal.Append("\"" + MediaCompany1?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Media Company #2")) {
-                    returnVal.Append("\"" + MediaCompany2 + "\"" + separator);
+                    returnVal.Append("\"" + MediaCompany2?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Media Company #3")) {
-                    returnVal.Append("\"" + MediaCompany3 + "\"" + separator);
+                    returnVal.Append("\"" + MediaCompany3?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Custom Media Type")) {
-                    returnVal.Append("\"" + CustomMediaType + "\"" + separator);
+                    returnVal.Append("\"" + CustomMediaType?.Replace("\"", "\"\"") + "\"" + separator);
                 } else if (fieldName.Equals("Tags - First")) {
                     if (Tags.Count == 0) {
                         returnVal.Append("\"\"" + separator);
                     } else {
-                        returnVal.Append("\"" + Tags[0] + "\"" + separator);
+                        returnVal.Append("\"" + Tags[0].Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Tags - Last")) {
                     if (Tags.Count == 0) {
                         returnVal.Append("\"\"" + separator);
                     } else {
-                        returnVal.Append("\"" + Tags[Tags.Count - 1] + "\"" + separator);
+                        returnVal.Append("\"" + Tags[Tags.Count - 1].Replace("\"", "\"\"") + "\"" + separator);
                     }
                 } else if (fieldName.Equals("Tags - All")) {
                     if (Tags.Count == 0) {
@@ -1320,7 +1320,7 @@ namespace Cyretix.CSVExport {
                         foreach (string tag in Tags) {
                             // The comma between tags is a literal comma, not the list separator,
                             // so it stays inside the quoted field.
-                            returnVal.Append(tag + ",");
+                            returnVal.Append(tag.Replace("\"", "\"\"") + ",");
                         }
                         returnVal.Remove(returnVal.Length - 1, 1);
                         returnVal.Append("\"" + separator);

@@ -35,8 +35,8 @@ namespace CSVExport.Tests
 			"Region|Media Type|Collection Type|Wish List Priority|Country of Origin|Purchase Price|Tags - All|Rating|Rating System",
 			"|VHS|Ordered|||$5.00||G|MPAA")]
 		[InlineData("9780000000010",
-			"Region|Collection Type|Rating|Rating System",
-			"All|Box Sets|TV-PG|TV")]
+			"Region|Collection Type|Rating|Rating System|Sort Title|Original Title|Director #1|Studio #1|Purchase Place|Tags - All|Description - Side A",
+			"All|Box Sets|TV-PG|TV|\"\"Complete\"\" Series|The \"\"Complete\"\" Series|Robert \"\"Bob\"\" Lane|\"\"Q\"\" Studios|\"\"Big\"\" Store|Shelf,\"\"Top\"\" Row|Season 1 \"\"Pilot\"\"|Season 2|Season 3")]
 		public void FieldsComeOutAsProfileFormatsThem(string profileID, string fields, string values)
 		{
 			Profile profile = Sample.Profile(profileID);

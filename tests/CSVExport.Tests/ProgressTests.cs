@@ -27,7 +27,7 @@ namespace CSVExport.Tests
 			Assert.Equal(5, lines.Length);
 			Assert.Equal(Sample.Row("Title", "", "Description - Side A #1", "Description - Side A #2", "Description - Side A #3", "All Watched - Dates #1", "All Watched - Dates #2", "Loaned To"), lines[0]);
 			Assert.Equal(Sample.Row("The Long Road", "", "Feature", "Extras", "", new DateTime(2023, 12, 20).ToShortDateString(), new DateTime(2024, 1, 5).ToShortDateString(), "Bob"), lines[1]);
-			Assert.Equal(Sample.Row("Complete Series", "", "Season 1", "Season 2", "Season 3", new DateTime(2022, 8, 15).ToShortDateString(), "", ""), lines[4]);
+			Assert.Equal(Sample.Row("Complete Series", "", "Season 1 \"\"Pilot\"\"", "Season 2", "Season 3", new DateTime(2022, 8, 15).ToShortDateString(), "", ""), lines[4]);
 		}
 
 		[Fact]
@@ -41,7 +41,7 @@ namespace CSVExport.Tests
 				Sample.Row("The Long Road", "Feature", "Carol"), Sample.Row("The Long Road", "Feature", "Alice"),
 				Sample.Row("The Long Road", "Extras", "Carol"), Sample.Row("The Long Road", "Extras", "Alice"),
 				Sample.Row("Skyline", "Film", "Alice"), Sample.Row("Concert Tape", "", ""),
-				Sample.Row("Complete Series", "Season 1", "Bob"), Sample.Row("Complete Series", "Season 2", "Bob"), Sample.Row("Complete Series", "Season 3", "Bob")
+				Sample.Row("Complete Series", "Season 1 \"\"Pilot\"\"", "Bob"), Sample.Row("Complete Series", "Season 2", "Bob"), Sample.Row("Complete Series", "Season 3", "Bob")
 			}, new ArraySegment<string>(lines, 1, lines.Length - 1));
 		}
 	}
