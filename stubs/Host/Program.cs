@@ -89,10 +89,7 @@ namespace Host
 					ToolStripMenuItem menu = menuBar.Items.OfType<ToolStripMenuItem>().FirstOrDefault(m => m.Text == item.MenuName);
 					if (menu == null)
 						menuBar.Items.Add(menu = new ToolStripMenuItem(item.MenuName));
-					IDVDProfilerPlugin target = plugin.Item1;
-					CollectionFileAPI api = plugin.Item2;
-					RegisteredMenuItem clicked = item;
-					menu.DropDownItems.Add(item.Caption, null, delegate { api.ClickMenuItem(target, clicked); });
+					menu.DropDownItems.Add(item.Caption, null, delegate { plugin.Item2.ClickMenuItem(plugin.Item1, item); });
 				}
 			}
 		}
