@@ -504,7 +504,7 @@ namespace Cyretix.CSVExport {
         }
         #endregion
 
-        #region MediaTypeDVD and MediaTypeHDDVD and MediaTypeBluRay and MediaTypeCostom
+        #region MediaTypeDVD and MediaTypeHDDVD and MediaTypeBluRay and MediaTypeCustom
         public bool MediaTypeDVD { get; set; }
         public bool MediaTypeHDDVD { get; set; }
         public bool MediaTypeBluRay { get; set; }
@@ -533,7 +533,7 @@ namespace Cyretix.CSVExport {
         }
         #endregion
 
-        #region DescriptionSideA, DescriptionSideB, LabelSideA, LabelSideB, DiscIDSideA, DiscIDSideB, DualLayeredSideA, DulaLayeredSideB
+        #region DescriptionSideA, DescriptionSideB, LabelSideA, LabelSideB, DiscIDSideA, DiscIDSideB, DualLayeredSideA, DualLayeredSideB
         // The disc's description for each disc.
         public List<string> DescriptionSideA { get; set; }
         public List<string> DescriptionSideB { get; set; }
@@ -718,7 +718,7 @@ namespace Cyretix.CSVExport {
             int jobType;
             int jobSubType;
             string crewFullName;
-            string cremFullName_2;
+            string directorFullName_2;
 
             // Do loop that checks crewCount.
             for (int i = 0; i < dvd.GetCrewCount(); i++) {
@@ -742,12 +742,12 @@ namespace Cyretix.CSVExport {
                     } else {
                         //  Else if the new name differs from the first director,
                         //      assign the second director.
-                        cremFullName_2 = crewFirstName + (crewMiddleName.Equals(string.Empty) ? "" : " " + crewMiddleName) + " " + crewLastName;
+                        directorFullName_2 = crewFirstName + (crewMiddleName.Equals(string.Empty) ? "" : " " + crewMiddleName) + " " + crewLastName;
                         // A repeat of the first director's name is not stored as the second
                         // director. Each further distinct name overwrites Director2, so it holds
                         // the last distinct name seen before the loop stops.
-                        if (!cremFullName_2.Equals(Director1)) {
-                            Director2 = cremFullName_2;
+                        if (!directorFullName_2.Equals(Director1)) {
+                            Director2 = directorFullName_2;
                         }
                     }
                 }
