@@ -246,7 +246,7 @@ namespace Cyretix.CSVExport
         [DllImport("user32.dll")]
         public static extern int SetParent(int child, int parent);  
 
-        string MenuTokenHello = "";
+        string MenuTokenCSVExport = "";
         private IDVDProfilerAPI DVDProfilerAPI;
 
         /// <summary>
@@ -264,13 +264,13 @@ namespace Cyretix.CSVExport
             DVDProfilerAPI.RegisterForEvent(100);
 
             // Register a menu item for your plugin on the Tools menu
-            MenuTokenHello = DVDProfilerAPI.RegisterMenuItem(0, 0, "Tools", "Ex&port Profile Database to CSV...", cMenuAIDCSVExport);
+            MenuTokenCSVExport = DVDProfilerAPI.RegisterMenuItem(0, 0, "Tools", "Ex&port Profile Database to CSV...", cMenuAIDCSVExport);
         }
 
         public void Unload()
         {
             // Cleanup the menu item that was added for this plugin
-            DVDProfilerAPI.UnregisterMenuItem(MenuTokenHello);
+            DVDProfilerAPI.UnregisterMenuItem(MenuTokenCSVExport);
         }
 
         public void HandleEvent(int EventType, Object EventData)
