@@ -280,8 +280,7 @@ namespace Cyretix.CSVExport {
         /// </summary>
         public string WishPriorityDescription {
             get {
-                int i = CollectionType;
-                if (!i.Equals(3)) {
+                if (CollectionType != 3) {
                     return "";
                 }
                 switch (WishPriority) {
@@ -324,8 +323,7 @@ namespace Cyretix.CSVExport {
                 // as "no date set" and exported as an empty string. Any other date uses the
                 // current culture's short date format.
                 DateTime testVal = new DateTime(1899, 12, 30);
-                DateTime dvdReleaseDate = DVDReleaseDate;
-                if (dvdReleaseDate.Equals(testVal)) {
+                if (DVDReleaseDate.Equals(testVal)) {
                     return "";
                 } else {
                     return DVDReleaseDate.ToShortDateString();
@@ -341,8 +339,7 @@ namespace Cyretix.CSVExport {
             get {
                 // The zero OLE Automation date means "not set" and gives an empty string.
                 DateTime testVal = new DateTime(1899, 12, 30);
-                DateTime purchaseDate = PurchaseDate;
-                if (purchaseDate.Equals(testVal)) {
+                if (PurchaseDate.Equals(testVal)) {
                     return "";
                 } else {
                     return PurchaseDate.ToShortDateString();
@@ -358,8 +355,7 @@ namespace Cyretix.CSVExport {
             get {
                 // The zero OLE Automation date means "not set" and gives an empty string.
                 DateTime testVal = new DateTime(1899, 12, 30);
-                DateTime loanDue = LoanDue;
-                if (loanDue.Equals(testVal)) {
+                if (LoanDue.Equals(testVal)) {
                     return "";
                 } else {
                     return LoanDue.ToShortDateString();
@@ -494,8 +490,7 @@ namespace Cyretix.CSVExport {
             get {
                 // The zero OLE Automation date means "not set" and gives an empty string.
                 DateTime testVal = new DateTime(1899, 12, 30);
-                DateTime lastEdited = LastEdited;
-                if (lastEdited.Equals(testVal)) {
+                if (LastEdited.Equals(testVal)) {
                     return "";
                 } else {
                     return LastEdited.ToShortDateString();
